@@ -1,0 +1,9 @@
+using MyApp.BlazorServer.Abstractions;
+using MyApp.BlazorServer.Abstractions.ViewControllers;
+using MyApp.Representants.StdFormPlugin.Data.Models;
+
+namespace MyApp.Representants.StdFormPlugin.Components;
+
+public partial class RepresentantForm : RepresentantFormBase
+{
+}
