@@ -1,6 +1,6 @@
 using MyApp.BlazorComponents;
 using MyApp.Representants.Facade.StdForm.PluginShared.Abstractions;
-using MyApp.Representants.StdFormPlugin.Components.RepresentantForm;
+using MyApp.Representants.StdFormPlugin.Components;
 
 namespace MyApp.Representants.StdFormPlugin
 {

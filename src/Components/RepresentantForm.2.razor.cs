@@ -4,14 +4,9 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Forms;
 using MyApp.BlazorComponents;
-using MyApp.BlazorServer.Abstractions.MainForms;
 using MyApp.Representants.StdFormPlugin.Data.Models;
 using DevExpress.Blazor;
-using MyApp.BlazorServer.Abstractions.ApplicationServices;
 using Blazored.FluentValidation;
-using Blazored.FluentValidation.Internal;
-using MyApp.Representants.StdFormPlugin.FormInitializing;
-using MyApp.BlazorServer.Abstractions.ViewControllers;
 
 
 namespace MyApp.Representants.StdFormPlugin.Components
@@ -82,7 +77,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.AddComponentParameter(410, "ExpandButtonDisplayMode", GroupExpandButtonDisplayMode.Start);
             builder.AddComponentParameter(411, "AnimationType", LayoutAnimationType.Slide);
             builder.AddComponentParameter(412, "Expanded", Controller.ExpandGroups);
-            builder.AddAttribute(413, "ChildContent", (RenderFragment)BuildConditionsGroupContent);
+            builder.AddAttribute(413, "ChildContent", (RenderFragment)__BuildRenderTree7);
             builder.CloseComponent();
             builder.AddMarkupContent(515, "\r\n\r\n                        ");
             builder.OpenComponent<DxFormLayoutGroup>(516);
@@ -91,7 +86,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.AddComponentParameter(519, "ExpandButtonDisplayMode", GroupExpandButtonDisplayMode.Start);
             builder.AddComponentParameter(520, "AnimationType", LayoutAnimationType.Slide);
             builder.AddComponentParameter(521, "Expanded", Controller.ExpandGroups);
-            builder.AddAttribute(522, "ChildContent", (RenderFragment)BuildBanksGroupContent);
+            builder.AddAttribute(522, "ChildContent", (RenderFragment)__BuildRenderTree7_1);
             builder.CloseComponent();
             builder.AddMarkupContent(702, "\r\n\r\n\r\n                        ");
             builder.OpenComponent<DxFormLayoutGroup>(703);
@@ -100,7 +95,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.AddComponentParameter(706, "ExpandButtonDisplayMode", GroupExpandButtonDisplayMode.Start);
             builder.AddComponentParameter(707, "AnimationType", LayoutAnimationType.Slide);
             builder.AddComponentParameter(708, "Expanded", Controller.ExpandGroups);
-            builder.AddAttribute(709, "ChildContent", (RenderFragment)BuildObservationsGroupContent);
+            builder.AddAttribute(709, "ChildContent", (RenderFragment)RenderInformacioObservacionsDetalls);
             builder.CloseComponent();
         }
 
@@ -137,7 +132,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.OpenComponent<AdsFormLayoutItem>(124);
             builder.AddComponentParameter(125, "Caption", Controller.BuscarTrad("Raó social"));
             builder.AddComponentParameter(126, "ColSpanMd", 2);
-            builder.AddAttribute(127, "ChildContent", (RenderFragment<object>)BuildRaoSocialEditor);
+            builder.AddAttribute(127, "ChildContent", (RenderFragment<object>)RaoSocialEditor);
             builder.CloseComponent();
             builder.AddMarkupContent(134, "\r\n\r\n                                ");
             builder.OpenComponent<AdsFormLayoutItem>(135);
@@ -148,19 +143,19 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.AddComponentParameter(139, "Caption", Controller.BuscarTrad("País"));
             builder.AddComponentParameter(140, "ColSpanMd", 2);
             builder.AddComponentParameter(141, "CaptionCssClass", "required-caption");
-            builder.AddAttribute(142, "ChildContent", (RenderFragment<object>)BuildCountryEditor);
+            builder.AddAttribute(142, "ChildContent", (RenderFragment<object>)PaisEditor);
             builder.CloseComponent();
             builder.AddMarkupContent(161, "\r\n\r\n                                ");
             builder.OpenComponent<AdsFormLayoutItem>(162);
             builder.AddComponentParameter(163, "Caption", Controller.BuscarTrad("Classe id."));
             builder.AddComponentParameter(164, "ColSpanMd", 2);
-            builder.AddAttribute(165, "ChildContent", (RenderFragment<object>)BuildIdClassEditor);
+            builder.AddAttribute(165, "ChildContent", (RenderFragment<object>)ClasseEditor);
             builder.CloseComponent();
             builder.AddMarkupContent(175, "\r\n\r\n                                ");
             builder.OpenComponent<AdsFormLayoutItem>(176);
             builder.AddComponentParameter(177, "Caption", Controller.BuscarTrad("NIF/CIF"));
             builder.AddComponentParameter(178, "ColSpanMd", 2);
-            builder.AddAttribute(179, "ChildContent", (RenderFragment<object>)BuildNifEditor);
+            builder.AddAttribute(179, "ChildContent", (RenderFragment<object>)NifEditor);
             builder.CloseComponent();
             // Both branches fill the same 6 columns after country 2, id class 2 and NIF 2, keeping
             // the row at 12. With SII the split is 3 for the id and a 3 blank, and without it a
@@ -172,7 +167,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
                 builder.AddComponentParameter(190, "Caption", Controller.BuscarTrad("SII id."));
                 builder.AddComponentParameter(191, "ColSpanMd", 3);
                 builder.AddComponentParameter(192, "CaptionCssClass", "required-caption");
-                builder.AddAttribute(193, "ChildContent", (RenderFragment<object>)BuildSiiIdEditor);
+                builder.AddAttribute(193, "ChildContent", (RenderFragment<object>)SiiIdTypeEditor);
                 builder.CloseComponent();
                 builder.AddMarkupContent(211, "\r\n                                    ");
                 builder.OpenComponent<AdsFormLayoutItem>(212);
@@ -192,7 +187,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.OpenComponent<AdsFormLayoutItem>(218);
             builder.AddComponentParameter(219, "Caption", Controller.BuscarTrad("Compta"));
             builder.AddComponentParameter(220, "ColSpanMd", 4);
-            builder.AddAttribute(221, "ChildContent", (RenderFragment<object>)BuildAccountEditor);
+            builder.AddAttribute(221, "ChildContent", (RenderFragment<object>)CompteComptableEditor);
             builder.CloseComponent();
             builder.AddMarkupContent(229, "\r\n\r\n                                ");
             builder.OpenComponent<AdsFormLayoutItem>(230);
@@ -204,7 +199,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.AddComponentParameter(235, "Caption", Controller.BuscarTrad("Compta comis."));
             builder.AddComponentParameter(236, "ColSpanMd", 4);
             builder.AddComponentParameter(237, "CaptionCssClass", "required-caption");
-            builder.AddAttribute(238, "ChildContent", (RenderFragment<object>)BuildCommissionAccountEditor);
+            builder.AddAttribute(238, "ChildContent", (RenderFragment<object>)CompteComisioEditor);
             builder.CloseComponent();
             builder.AddMarkupContent(246, "\r\n\r\n                                ");
             builder.OpenComponent<AdsFormLayoutItem>(247);
@@ -217,7 +212,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.AddComponentParameter(252, "Caption", Controller.BuscarTrad("Tipus d'IVA"));
             builder.AddComponentParameter(253, "ColSpanMd", 2);
             builder.AddComponentParameter(254, "CaptionCssClass", "required-caption");
-            builder.AddAttribute(255, "ChildContent", (RenderFragment<object>)BuildVatTypeEditor);
+            builder.AddAttribute(255, "ChildContent", (RenderFragment<object>)TipusIvaEditor);
             builder.CloseComponent();
             builder.AddMarkupContent(273, "\r\n\r\n                                ");
             builder.OpenComponent<AdsFormLayoutItem>(274);

@@ -1,4 +1,3 @@
-using MyApp.BlazorServer.Abstractions.FormComponents;
 using MyApp.BlazorComponents;
 using MyApp.CBComponents;
 using MyApp.Representants.StdFormPlugin.Data.Models;

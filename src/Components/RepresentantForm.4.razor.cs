@@ -177,7 +177,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             __builder7.OpenComponent<DxFormLayoutGroup>(523);
             __builder7.AddComponentParameter(524, "ColSpanMd", RuntimeHelpers.TypeCheck(7));
             __builder7.AddAttribute(525, "HeaderTemplate", (RenderFragment<IFormLayoutGroupInfo>)HeaderTemplate_11);
-            __builder7.AddAttribute(530, "Items", (RenderFragment)ItemsContent_11);
+            __builder7.AddAttribute(530, "Items", (RenderFragment)BuildBankFields);
             __builder7.CloseComponent();
         }
 

@@ -3,21 +3,12 @@ using Microsoft.Extensions.Localization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.EntityFrameworkCore;
-using MyApp.Application.Features.BancFeatures.Pipeline.Queries;
 using MyApp.Application.Features.BancFeatures.Projections;
-using MyApp.Application.Features.HobbyFeatures.Pipeline.Queries;
-using MyApp.Application.Features.HobbyFeatures.Projections;
-using MyApp.Application.Features.PaisFeatures.Pipeline.Queries;
 using MyApp.Application.Features.PaisFeatures.Projections;
-using MyApp.Application.Features.RepresentantFeatures.Pipeline.Queries;
-using MyApp.Application.Features.RepresentantFeatures.Projections;
 using System.ComponentModel.DataAnnotations;
 using Microsoft.AspNetCore.Components.Forms;
-using MyApp.BlazorServer.Abstractions.ViewControllers;
 using MyApp.Representants.StdFormPlugin.Data.Models;
 using MyApp.BlazorComponents;
-using MyApp.BlazorComponents.Helpers;
-using MyApp.BlazorComponents.InputHelpers;
 using Microsoft.EntityFrameworkCore.Internal;
 using System.Linq.Expressions;
 using Microsoft.AspNetCore.WebUtilities;
@@ -93,25 +84,25 @@ public partial class RepresentantForm : RepresentantFormBase
 			builder.OpenComponent<AdsFormLayoutItem>(630);
 			builder.AddComponentParameter(631, "Caption", Controller.BuscarTrad("Sucursal"));
 			builder.AddComponentParameter(632, "ColSpanMd", 2);
-			builder.AddAttribute(633, "ChildContent", new RenderFragment<object>(SucursalItemContent));
+			builder.AddAttribute(633, "ChildContent", new RenderFragment<object>(M_sucursal));
 			builder.CloseComponent();
 			builder.AddMarkupContent(642, "\r\n                                        ");
 			builder.OpenComponent<AdsFormLayoutItem>(643);
 			builder.AddComponentParameter(644, "Caption", Controller.BuscarTrad("Dígit control"));
 			builder.AddComponentParameter(645, "ColSpanMd", 2);
-			builder.AddAttribute(646, "ChildContent", new RenderFragment<object>(DigitControlItemContent));
+			builder.AddAttribute(646, "ChildContent", new RenderFragment<object>(M_digitcontrol));
 			builder.CloseComponent();
 			builder.AddMarkupContent(655, "\r\n                                        ");
 			builder.OpenComponent<AdsFormLayoutItem>(656);
 			builder.AddComponentParameter(657, "Caption", Controller.BuscarTrad("Núm. compta"));
 			builder.AddComponentParameter(658, "ColSpanMd", 4);
-			builder.AddAttribute(659, "ChildContent", new RenderFragment<object>(NumCompteItemContent));
+			builder.AddAttribute(659, "ChildContent", new RenderFragment<object>(M_numcomptabilitat));
 			builder.CloseComponent();
 			builder.AddMarkupContent(668, "\r\n                                        ");
 			builder.OpenComponent<AdsFormLayoutItem>(669);
 			builder.AddComponentParameter(670, "Caption", Controller.BuscarTrad("IBAN SEPA"));
 			builder.AddComponentParameter(671, "ColSpanMd", 4);
-			builder.AddAttribute(672, "ChildContent", new RenderFragment<object>(IbanSepaItemContent));
+			builder.AddAttribute(672, "ChildContent", new RenderFragment<object>(M_codiibannormalitzat));
 			builder.CloseComponent();
 		}
 		else
@@ -121,13 +112,13 @@ public partial class RepresentantForm : RepresentantFormBase
 			builder.OpenComponent<AdsFormLayoutItem>(681);
 			builder.AddComponentParameter(682, "Caption", Controller.BuscarTrad("Núm. compta"));
 			builder.AddComponentParameter(683, "ColSpanMd", 12);
-			builder.AddAttribute(684, "ChildContent", new RenderFragment<object>(ForeignNumCompteItemContent));
+			builder.AddAttribute(684, "ChildContent", new RenderFragment<object>(M_bancestranger));
 			builder.CloseComponent();
 			builder.AddMarkupContent(691, "\r\n                                        ");
 			builder.OpenComponent<AdsFormLayoutItem>(692);
 			builder.AddComponentParameter(693, "Caption", Controller.BuscarTrad("Banc"));
 			builder.AddComponentParameter(694, "ColSpanMd", 12);
-			builder.AddAttribute(695, "ChildContent", new RenderFragment<object>(ForeignBancItemContent));
+			builder.AddAttribute(695, "ChildContent", new RenderFragment<object>(M_nombancestranger));
 			builder.CloseComponent();
 		}
 	}
@@ -250,7 +241,7 @@ public partial class RepresentantForm : RepresentantFormBase
 		builder.OpenComponent<AdsTextBox>(586);
 		builder.AddComponentParameter(587, "name", "bicsepa_textbox");
 		// Both length limits are passed as strings and set a BIC length of 8 to 11 characters.
-		builder.AddComponentParameter(588, "minlenght", "8");
+		builder.AddComponentParameter(588, "minlength", "8");
 		builder.AddComponentParameter(589, "maxlength", "11");
 		builder.AddComponentParameter(590, "ReadOnly", Controller.GetIsFormReadOnly());
 		builder.AddComponentParameter(591, "Text", Controller.EditModel.BicSepa);

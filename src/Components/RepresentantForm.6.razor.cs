@@ -1,14 +1,10 @@
 using DevExpress.Blazor;
-using DevExpress.Data;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using System.Linq.Expressions;
 using MyApp.BlazorComponents;
-using MyApp.Representants.StdFormPlugin.Controllers;
 using MyApp.Representants.StdFormPlugin.Data.Models;
-using MyApp.Representants.StdSharedPlugin.App.Extensions;
-using MyApp.BlazorServer.Abstractions.Components.Forms;
 using MyApp.Representants.StdSharedPlugin.App.Translations;
 
 namespace MyApp.Representants.StdFormPlugin.Components;

@@ -1,5 +1,3 @@
-using MyApp.BlazorServer.Abstractions;
-using MyApp.BlazorServer.Abstractions.ViewControllers;
 using MyApp.Representants.StdFormPlugin.Data.Models;
 
 namespace MyApp.Representants.StdFormPlugin.Components;

@@ -18,7 +18,6 @@ using MyApp.Application.Infrastructure.Auth;
 using MyApp.Common.Enums;
 using MyApp.Common.Wrapper;
 using MyApp.Facade.UI;
-using MyApp.Facade.UI.Abstractions.Infrastructure;
 using MyApp.Representants.StdFormPlugin.Builders;
 using MyApp.Representants.StdFormPlugin.Data.Models;
 using MyApp.Representants.StdFormPlugin.Data.Requests;

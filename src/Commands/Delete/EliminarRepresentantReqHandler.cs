@@ -9,7 +9,6 @@ using System.Data;
 using MyApp.Common.Wrapper;
 using MyApp.Representants.StdFormPlugin.Data.Responses;
 using MyApp.Representants.StdFormPlugin.Data.Requests;
-using MyApp.BlazorServer.Abstractions.Validation;
 using MyApp.Representants.StdFormPlugin.Infrastructure;
 using MyApp.Representants.StdSharedPlugin.App.Translations;
 using MyApp.Application.Infrastructure.DbMessages;

@@ -7,7 +7,6 @@ using Microsoft.Extensions.Logging;
 using MyApp.Domain.Entities;
 using System.Data;
 using MyApp.Common.Wrapper;
-using MyApp.BlazorServer.Abstractions.Validation;
 using MyApp.Representants.StdFormPlugin.Data.Responses;
 using MyApp.Representants.StdFormPlugin.Data.Requests;
 using MyApp.Representants.StdFormPlugin.Infrastructure;

@@ -1,20 +1,9 @@
 using Microsoft.AspNetCore.Components;
 using MyApp.BlazorComponents;
-using MyApp.Representants.StdFormPlugin.Components.RepresentantForm;
-using MyApp.Representants.Facade.StdForm.PluginShared.Contracts.Dtos.Commands;
-using MyApp.Representants.Facade.StdForm.PluginShared.Contracts.Queries;
-using MyApp.Representants.Facade.StdForm.PluginShared.Contracts.RepresentantSchema.Dtos.Components;
 using MediatR;
-using MyApp.Domain.Representants.StdForm.Entities;
-using MyApp.Representants.StdFormPlugin.Pages.Representants;
 using DevExpress.Blazor;
-using MyApp.Databind.Hosting.Services.Abstractions;
-using MyApp.Databind;
-using MyApp.BlazorComponents.Services.Info;
-using MyApp.BlazorComponents.Services;
-using MyApp.StdForm.PluginShared.Contracts.RepresentantSchema.Dtos.Components;
 
-namespace MyApp.Representants.StdFormPlugin.Components.RepresentantForm
+namespace MyApp.Representants.StdFormPlugin.Components
 {
     /// <summary>
     /// Edit model for a representative record. Codes are nullable so an empty or new record can
@@ -35,7 +24,7 @@ namespace MyApp.Representants.StdFormPlugin.Components.RepresentantForm
         public int Obs { get; set; }
     }
 
-    public partial class RepresentantForm : AdsDataRecordDetailBase
+    public partial class RepresentantForm : RepresentantFormBase
     {
     }
 }
