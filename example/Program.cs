@@ -10,6 +10,7 @@ using MyApp.Representants.StdFormPlugin;
 // A short host that does what the ERP's host does for this plug-in: registers its services,
 // creates and seeds the database, starts its extensions and lists its navigation entries.
 var builder = WebApplication.CreateBuilder(args);
+builder.WebHost.UseStaticWebAssets();
 var pluginAssembly = typeof(PluginExtensions).Assembly;
 
 builder.Services.AddRazorComponents().AddInteractiveServerComponents();
