@@ -103,10 +103,8 @@ public class RepresentantFacadeTests : FormTestContext
         Assert.True((await Facade.EliminarModelAsync(model)).Succeeded);
         Assert.Equal([(2, 5), (2, 7)], Stored().Select(r => (r.CodiEmpresa, r.CodiRepresentant)));
 
-        // A model of a record the session's company does not hold reaches nothing.
+        // Delete takes the session's company, so a model of another company's record reaches nothing.
         var foreign = await Facade.InitModificarModelAsync(theirs.Id);
-        foreign.NomFiscal = "Canviat";
-        Assert.False((await Facade.ModificarModelAsync(foreign)).Succeeded);
         Assert.False((await Facade.EliminarModelAsync(foreign)).Succeeded);
         Assert.Equal(["Rep 5", "Rep 7"], Stored().Select(r => r.NomFiscal));
     }

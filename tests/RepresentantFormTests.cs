@@ -1,3 +1,4 @@
+using Bunit;
 using Xunit;
 using Microsoft.EntityFrameworkCore;
 using MyApp.Application.Features.PaisFeatures.Projections;
@@ -10,8 +11,6 @@ namespace MyApp.Representants.Tests;
 /// <summary>The ten jobs of GAPS.md, driven as a user drives the form, then the rules they rest on.</summary>
 public class RepresentantFormTests : FormTestContext
 {
-    private static readonly string[] Required = ["tipusiva_combobox|1 General", "formapago_combobox|CO Comptat", "modiva_combobox|1 Règim general"];
-
     [Fact]
     public async Task Job1_the_host_lists_the_form_under_TERCERS()
     {
@@ -42,8 +41,9 @@ public class RepresentantFormTests : FormTestContext
 
         Type(cut, "codi_spinedit", "5");
         Type(cut, "nomfiscal_textbox", "Nou");
-        foreach (var pick in Required)
-            Pick(cut, pick.Split('|')[0], pick.Split('|')[1]);
+        Pick(cut, "tipusiva_combobox", "1 General");
+        Pick(cut, "formapago_combobox", "CO Comptat");
+        Pick(cut, "modiva_combobox", "1 Règim general");
         Press(cut, "Guardar");
         cut.WaitForAssertion(() => Assert.Contains("Ja existeix un registre amb aquest codi", cut.Find(".validation-flyout").TextContent));
         Assert.Single(Stored());
