@@ -12,23 +12,11 @@ namespace MyApp.Application.Infrastructure.Interfaces.Commands
 {
     public interface IFeatureReq { }
 
-    public interface IAltaRes
-    {
-        int ResultCode { get; }
-        string ResultMessage { get; }
-    }
+    public interface IAltaRes { }
 
-    public interface IEliminarRes
-    {
-        int ResultCode { get; }
-        string ResultMessage { get; }
-    }
+    public interface IEliminarRes { }
 
-    public interface IModificarRes
-    {
-        int ResultCode { get; }
-        string ResultMessage { get; }
-    }
+    public interface IModificarRes { }
 }
 
 namespace MyApp.Application.Infrastructure.DbMessages
