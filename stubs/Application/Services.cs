@@ -1,4 +1,5 @@
 // Stand-in for the ERP's application services and MediatR queries: lookup lists read from the SQLite tables through EF Core.
+using System.Linq.Expressions;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 using MyApp.Application.Features.BancEmpreFeatures.Projections;
@@ -16,17 +17,27 @@ using MyApp.Common.Enums;
 using MyApp.Common.Wrapper;
 using MyApp.Infrastructure.Data;
 
+namespace MyApp.Infrastructure.Data
+{
+    public static class LookupReader
+    {
+        // Reads a lookup table, untracked and ordered by its code.
+        public static async Task<List<T>> ReadListAsync<T, TKey>(this IDbContextFactory<MyAppDbContext> dbFactory,
+            Func<MyAppDbContext, IQueryable<T>> table, Expression<Func<T, TKey>> orderBy) where T : class
+        {
+            await using var db = await dbFactory.CreateDbContextAsync();
+            return await table(db).AsNoTracking().OrderBy(orderBy).ToListAsync();
+        }
+    }
+}
+
 namespace MyApp.Application.Features.PaisFeatures.Services
 {
     public interface IObtenirPaisosSvc { Task<List<PaisMinimalRes>> GetPaisosMinimalAsync(); }
 
     public class ObtenirPaisosSvc(IDbContextFactory<MyAppDbContext> dbFactory) : IObtenirPaisosSvc
     {
-        public async Task<List<PaisMinimalRes>> GetPaisosMinimalAsync()
-        {
-            await using var db = await dbFactory.CreateDbContextAsync();
-            return await db.Paisos.AsNoTracking().OrderBy(p => p.CodiPais).ToListAsync();
-        }
+        public Task<List<PaisMinimalRes>> GetPaisosMinimalAsync() => dbFactory.ReadListAsync(db => db.Paisos, p => p.CodiPais);
     }
 }
 
@@ -36,11 +47,7 @@ namespace MyApp.Application.Features.FormaPagoFeatures.Services
 
     public class ObtenirFormesPagamentSvc(IDbContextFactory<MyAppDbContext> dbFactory) : IObtenirFormesPagamentSvc
     {
-        public async Task<List<FormaPagoMinimalRes>> GetFormesPagoMinimalAsync()
-        {
-            await using var db = await dbFactory.CreateDbContextAsync();
-            return await db.FormesPago.AsNoTracking().OrderBy(f => f.CodiFormaPago).ToListAsync();
-        }
+        public Task<List<FormaPagoMinimalRes>> GetFormesPagoMinimalAsync() => dbFactory.ReadListAsync(db => db.FormesPago, f => f.CodiFormaPago);
     }
 }
 
@@ -50,11 +57,7 @@ namespace MyApp.Application.Features.BancFeatures.Services
 
     public class ObtenirBancsSvc(IDbContextFactory<MyAppDbContext> dbFactory) : IObtenirBancsSvc
     {
-        public async Task<List<BancMinimalRes>> GetBancsMinimalAsync()
-        {
-            await using var db = await dbFactory.CreateDbContextAsync();
-            return await db.Bancs.AsNoTracking().OrderBy(b => b.CodiBanc).ToListAsync();
-        }
+        public Task<List<BancMinimalRes>> GetBancsMinimalAsync() => dbFactory.ReadListAsync(db => db.Bancs, b => b.CodiBanc);
     }
 }
 
@@ -64,11 +67,7 @@ namespace MyApp.Application.Features.TipusIvaFeatures.Services
 
     public class ObtenirTipusIvasSvc(IDbContextFactory<MyAppDbContext> dbFactory) : IObtenirTipusIvasSvc
     {
-        public async Task<List<TipusIvaMinimalRes>> GetTipusIvasMinimalAsync()
-        {
-            await using var db = await dbFactory.CreateDbContextAsync();
-            return await db.TipusIvas.AsNoTracking().OrderBy(t => t.CodiTipusIva).ToListAsync();
-        }
+        public Task<List<TipusIvaMinimalRes>> GetTipusIvasMinimalAsync() => dbFactory.ReadListAsync(db => db.TipusIvas, t => t.CodiTipusIva);
     }
 }
 
@@ -78,13 +77,8 @@ namespace MyApp.Application.Features.CompteFeatures.Services
 
     public class ObtenirComptesSvc(IDbContextFactory<MyAppDbContext> dbFactory) : IObtenirComptesSvc
     {
-        public async Task<List<CompteMinimalRes>> GetComptesPerEmpresaMinimalAsync(int codiEmpresa)
-        {
-            await using var db = await dbFactory.CreateDbContextAsync();
-            return await db.Comptes.AsNoTracking()
-                .Where(c => EF.Property<int>(c, "CodiEmpresa") == codiEmpresa)
-                .OrderBy(c => c.CodiCompte).ToListAsync();
-        }
+        public Task<List<CompteMinimalRes>> GetComptesPerEmpresaMinimalAsync(int codiEmpresa) =>
+            dbFactory.ReadListAsync(db => db.Comptes.Where(c => EF.Property<int>(c, "CodiEmpresa") == codiEmpresa), c => c.CodiCompte);
     }
 }
 
@@ -94,11 +88,7 @@ namespace MyApp.Application.Features.ModalitatIvaFeatures.Services
 
     public class ObtenirModalitatsIvaSvc(IDbContextFactory<MyAppDbContext> dbFactory) : IObtenirModalitatsIvaSvc
     {
-        public async Task<List<ModalitatIvaMinimalRes>> GetModalitatsIvaMinimalAsync()
-        {
-            await using var db = await dbFactory.CreateDbContextAsync();
-            return await db.ModalitatsIva.AsNoTracking().OrderBy(m => m.CodiModalitatIva).ToListAsync();
-        }
+        public Task<List<ModalitatIvaMinimalRes>> GetModalitatsIvaMinimalAsync() => dbFactory.ReadListAsync(db => db.ModalitatsIva, m => m.CodiModalitatIva);
     }
 }
 
@@ -108,11 +98,7 @@ namespace MyApp.Application.Features.IdiomaFeatures.Services
 
     public class ObtenirIdiomesSvc(IDbContextFactory<MyAppDbContext> dbFactory) : IObtenirIdiomesSvc
     {
-        public async Task<List<IdiomaMinimalRes>> GetIdiomesMinimalAsync()
-        {
-            await using var db = await dbFactory.CreateDbContextAsync();
-            return await db.Idiomes.AsNoTracking().OrderBy(i => i.CodiIdioma).ToListAsync();
-        }
+        public Task<List<IdiomaMinimalRes>> GetIdiomesMinimalAsync() => dbFactory.ReadListAsync(db => db.Idiomes, i => i.CodiIdioma);
     }
 }
 
@@ -122,13 +108,8 @@ namespace MyApp.Application.Features.BancEmpreFeatures.Services
 
     public class ObtenirBancsEmpresaSvc(IDbContextFactory<MyAppDbContext> dbFactory) : IObtenirBancsEmpresaSvc
     {
-        public async Task<List<BancEmpreMinimalRes>> GetMinimalAsync(int codiEmpresa)
-        {
-            await using var db = await dbFactory.CreateDbContextAsync();
-            return await db.BancsEmpresa.AsNoTracking()
-                .Where(b => EF.Property<int>(b, "CodiEmpresa") == codiEmpresa)
-                .OrderBy(b => b.CodiBancEmpresa).ToListAsync();
-        }
+        public Task<List<BancEmpreMinimalRes>> GetMinimalAsync(int codiEmpresa) =>
+            dbFactory.ReadListAsync(db => db.BancsEmpresa.Where(b => EF.Property<int>(b, "CodiEmpresa") == codiEmpresa), b => b.CodiBancEmpresa);
     }
 }
 
@@ -186,11 +167,7 @@ namespace MyApp.Application.Features.SiiIdTypeFeatures.Queries
     public class GetSiiIdTypesMinimalQueryHandler(IDbContextFactory<MyAppDbContext> dbFactory)
         : IRequestHandler<GetSiiIdTypesMinimalQuery, Result<List<SiiIdTypeMinimalRes>>>
     {
-        public async Task<Result<List<SiiIdTypeMinimalRes>>> Handle(GetSiiIdTypesMinimalQuery query, CancellationToken cancellationToken)
-        {
-            await using var db = await dbFactory.CreateDbContextAsync(cancellationToken);
-            var list = await db.SiiIdTypes.AsNoTracking().OrderBy(s => s.CodiSiiIdType).ToListAsync(cancellationToken);
-            return Result<List<SiiIdTypeMinimalRes>>.Success(list);
-        }
+        public async Task<Result<List<SiiIdTypeMinimalRes>>> Handle(GetSiiIdTypesMinimalQuery query, CancellationToken cancellationToken) =>
+            Result<List<SiiIdTypeMinimalRes>>.Success(await dbFactory.ReadListAsync(db => db.SiiIdTypes, s => s.CodiSiiIdType));
     }
 }

@@ -115,7 +115,7 @@ public class AdsMaskedInput<T> : AdsEditorBase
     {
         var text = (string)e.Value;
         var pattern = $"^(?:{EditorFormat ?? Mask})$";
-        var accepted = text.Length == 0 ? AllowEmptyValue || Regex.IsMatch("", pattern) : Regex.IsMatch(text, pattern);
+        var accepted = (text.Length == 0 && AllowEmptyValue) || Regex.IsMatch(text, pattern);
         if (!accepted || !BindConverter.TryConvertTo<T>(text, CultureInfo.InvariantCulture, out var value))
             return Task.CompletedTask;
         return WriteAsync(ValueChanged, ValueExpression, value);

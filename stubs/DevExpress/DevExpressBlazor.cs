@@ -151,10 +151,7 @@ public class DxFormLayoutTabPage : ComponentBase
     }
 }
 
-public interface IFormLayoutGroupInfo
-{
-    bool Expanded { get; }
-}
+public interface IFormLayoutGroupInfo { }
 
 public class DxFormLayoutGroup : ComponentBase, IFormLayoutGroupInfo
 {
