@@ -2,6 +2,7 @@ using Xunit;
 using System.Reflection;
 using AngleSharp.Dom;
 using Bunit;
+using MediatR;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
@@ -18,12 +19,15 @@ using MyApp.Application.Features.ParametreFeatures.Projections;
 using MyApp.Application.Features.SiiIdTypeFeatures.Projections;
 using MyApp.Application.Features.TipusIvaFeatures.Projections;
 using MyApp.BlazorComponents;
+using MyApp.Common.Wrapper;
 using MyApp.Common.Enums;
 using MyApp.Domain.Entities;
 using MyApp.Hosting;
 using MyApp.Infrastructure.Data;
 using MyApp.Representants.StdFormPlugin;
 using MyApp.Representants.StdFormPlugin.Components;
+using MyApp.Representants.StdFormPlugin.Data.Requests;
+using MyApp.Representants.StdFormPlugin.Data.Responses;
 using MyApp.Representants.StdFormPlugin.Data.ViewControllers;
 using MyApp.Representants.StdFormPlugin.Facades;
 
@@ -42,6 +46,7 @@ public abstract class FormTestContext : BunitContext
         Services.AddMyAppHost($"Data Source={_file}", typeof(PluginExtensions).Assembly);
         Services.AddSingleton<IConfiguration>(new ConfigurationBuilder()
             .AddInMemoryCollection(new Dictionary<string, string> { ["Sessio:CodiEmpresa"] = "1" }).Build());
+        Services.AddSingleton<IPipelineBehavior<ModificarRepresentantReq, Result<ModificarRepresentantRes>>>(Save);
         using var db = Db();
         db.Database.EnsureCreated();
         db.AddRange(new PaisMinimalRes { CodiPais = "ES", NomPais = "Espanya" }, new PaisMinimalRes { CodiPais = "FR", NomPais = "França" },
@@ -60,6 +65,20 @@ public abstract class FormTestContext : BunitContext
         Add(db, 1, new ParametreMinimalRes { Valor = "S" }).Property("CodiParametre").CurrentValue = RepresentantFormViewController.CodiParametreModulSII;
         db.SaveChanges();
     }
+
+    /// <summary>Holds each save of a stored record until <see cref="Until"/> completes, to see the form while it saves.</summary>
+    protected sealed class HeldSave : IPipelineBehavior<ModificarRepresentantReq, Result<ModificarRepresentantRes>>
+    {
+        public Task Until { get; set; } = Task.CompletedTask;
+
+        public async Task<Result<ModificarRepresentantRes>> Handle(ModificarRepresentantReq request, RequestHandlerDelegate<Result<ModificarRepresentantRes>> next, CancellationToken cancellationToken)
+        {
+            await Until;
+            return await next();
+        }
+    }
+
+    protected HeldSave Save { get; } = new();
 
     private static Microsoft.EntityFrameworkCore.ChangeTracking.EntityEntry Add(MyAppDbContext db, int empresa, object row)
     {

@@ -69,8 +69,12 @@ public class RepresentantFormTests : FormTestContext
         Assert.Equal(["FR França", "Comunitari", "02 NIF-IVA", "62300000001 Comissions 1", "1 General", "CAT Català", "CO Comptat", "1 Règim general", "1 Banc empresa 1", "2100 CaixaBank CAIXESBBXXX"],
             new[] { "pais_combobox", "classeid_combobox", "siiid_combobox", "compte_selector", "tipusiva_combobox", "idioma_combobox", "formapago_combobox", "modiva_combobox", "bancempresa_combobox", "banc_combobox" }.Select(n => Shown(cut, n)));
 
+        var saving = new TaskCompletionSource();
+        Save.Until = saving.Task;
         Type(cut, "nomfiscal_textbox", "Canviat");
         Press(cut, "Guardar");
+        Assert.All(cut.FindAll("form input"), input => Assert.True(input.HasAttribute("readonly"), input.GetAttribute("name")));
+        saving.SetResult();
 
         cut.WaitForAssertion(() => Assert.Equal("Canviat", Assert.Single(Stored()).NomFiscal));
         Assert.Empty(RenderForm(Seed(2, 7).Id).FindAll("form"));
@@ -226,7 +230,7 @@ public class RepresentantFormTests : FormTestContext
     }
 
     [Theory]
-    [InlineData("ES", "codiibannormalitzat_maskedinput", "ES91 2100 0001 1234567890", nameof(Representant.CodiIban), "bance_textbox")]
+    [InlineData("ES", "codiibannormalitzat_maskedinput", "ES91 2100 0418 45 0200051332", nameof(Representant.CodiIban), "bance_textbox")]
     [InlineData("FR", "bance_textbox", "FR7630006000011234567890189", nameof(Representant.BancEstranger), "codiibannormalitzat_maskedinput")]
     public void The_bank_country_decides_which_bank_fields_are_edited_and_stored(string paisBanc, string field, string value, string column, string otherField)
     {

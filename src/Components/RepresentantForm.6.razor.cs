@@ -38,11 +38,9 @@ public partial class RepresentantForm : RepresentantFormBase
 		{
 			builder.OpenComponent<AdsMaskedInput<string>>(0);
 			builder.AddComponentParameter(1, "Name", "codiibannormalitzat_maskedinput");
-			// The IBAN mask fixes the country prefix and groups digits as 2, 4, 4 and 10, so a
-			// full value has 24 characters plus spaces, e.g. "ES12 3456 7890 0123456789".
-			builder.AddComponentParameter(2, "Mask", "ES\\d{2} \\d{4} \\d{4} \\d{10}");
-			// Unlike the other masked editors, this one passes no ReadOnly parameter, so it stays
-			// editable even when the form is read-only.
+			// The IBAN mask fixes the country prefix and groups digits as 2, 4, 4, 2 and 10, so a
+			// full value has 24 characters plus spaces, e.g. "ES12 3456 7890 12 0123456789".
+			builder.AddComponentParameter(2, "Mask", "ES\\d{2} \\d{4} \\d{4} \\d{2} \\d{10}");
 			builder.AddComponentParameter(3, "MaskMode", MaskMode.RegEx);
 			// AllowEmptyValue lets the field be cleared, so CodiIbanNormalitzat may be empty and
 			// consumers must not assume a complete IBAN.
@@ -54,6 +52,7 @@ public partial class RepresentantForm : RepresentantFormBase
 			// ValueExpression ties the editor to the model property so the EditForm can attach
 			// field-level validation messages to it.
 			builder.AddComponentParameter(7, "ValueExpression", (Expression<Func<string>>)(() => Controller.EditModel.CodiIbanNormalitzat));
+			builder.AddComponentParameter(8, "ReadOnly", Controller.GetIsFormReadOnly());
 			builder.CloseComponent();
 		};
 
