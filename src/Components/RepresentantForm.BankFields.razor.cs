@@ -84,25 +84,25 @@ public partial class RepresentantForm : RepresentantFormBase
 			builder.OpenComponent<AdsFormLayoutItem>(630);
 			builder.AddComponentParameter(631, "Caption", Controller.BuscarTrad("Sucursal"));
 			builder.AddComponentParameter(632, "ColSpanMd", 2);
-			builder.AddAttribute(633, "ChildContent", new RenderFragment<object>(M_sucursal));
+			builder.AddAttribute(633, "ChildContent", new RenderFragment<object>(SucursalItemContent));
 			builder.CloseComponent();
 			builder.AddMarkupContent(642, "\r\n                                        ");
 			builder.OpenComponent<AdsFormLayoutItem>(643);
 			builder.AddComponentParameter(644, "Caption", Controller.BuscarTrad("Dígit control"));
 			builder.AddComponentParameter(645, "ColSpanMd", 2);
-			builder.AddAttribute(646, "ChildContent", new RenderFragment<object>(M_digitcontrol));
+			builder.AddAttribute(646, "ChildContent", new RenderFragment<object>(DigitControlItemContent));
 			builder.CloseComponent();
 			builder.AddMarkupContent(655, "\r\n                                        ");
 			builder.OpenComponent<AdsFormLayoutItem>(656);
 			builder.AddComponentParameter(657, "Caption", Controller.BuscarTrad("Núm. compta"));
 			builder.AddComponentParameter(658, "ColSpanMd", 4);
-			builder.AddAttribute(659, "ChildContent", new RenderFragment<object>(M_numcomptabilitat));
+			builder.AddAttribute(659, "ChildContent", new RenderFragment<object>(NumCompteItemContent));
 			builder.CloseComponent();
 			builder.AddMarkupContent(668, "\r\n                                        ");
 			builder.OpenComponent<AdsFormLayoutItem>(669);
 			builder.AddComponentParameter(670, "Caption", Controller.BuscarTrad("IBAN SEPA"));
 			builder.AddComponentParameter(671, "ColSpanMd", 4);
-			builder.AddAttribute(672, "ChildContent", new RenderFragment<object>(M_codiibannormalitzat));
+			builder.AddAttribute(672, "ChildContent", new RenderFragment<object>(IbanSepaItemContent));
 			builder.CloseComponent();
 		}
 		else
@@ -112,13 +112,13 @@ public partial class RepresentantForm : RepresentantFormBase
 			builder.OpenComponent<AdsFormLayoutItem>(681);
 			builder.AddComponentParameter(682, "Caption", Controller.BuscarTrad("Núm. compta"));
 			builder.AddComponentParameter(683, "ColSpanMd", 12);
-			builder.AddAttribute(684, "ChildContent", new RenderFragment<object>(M_bancestranger));
+			builder.AddAttribute(684, "ChildContent", new RenderFragment<object>(ForeignNumCompteItemContent));
 			builder.CloseComponent();
 			builder.AddMarkupContent(691, "\r\n                                        ");
 			builder.OpenComponent<AdsFormLayoutItem>(692);
 			builder.AddComponentParameter(693, "Caption", Controller.BuscarTrad("Banc"));
 			builder.AddComponentParameter(694, "ColSpanMd", 12);
-			builder.AddAttribute(695, "ChildContent", new RenderFragment<object>(M_nombancestranger));
+			builder.AddAttribute(695, "ChildContent", new RenderFragment<object>(ForeignBancItemContent));
 			builder.CloseComponent();
 		}
 	}

@@ -55,13 +55,13 @@ namespace MyApp.Representants.StdFormPlugin.Components
         /// Renumbering, or reusing one number at two call sites, leads to wrong element reuse or
         /// lost input state.
         /// </summary>
-        private void __BuildRenderTree7(RenderTreeBuilder __builder7)
+        private void BuildConditionsGroupContent(RenderTreeBuilder builder)
         {
-            __builder7.OpenComponent<DxFormLayoutGroup>(414);
-            __builder7.AddComponentParameter(415, "ColSpanMd", RuntimeHelpers.TypeCheck(7));
+            builder.OpenComponent<DxFormLayoutGroup>(414);
+            builder.AddComponentParameter(415, "ColSpanMd", RuntimeHelpers.TypeCheck(7));
             // The header is a caption translated through BuscarTrad. The key passed in is the
             // lookup text, so changing the literal changes which translation is found.
-            __builder7.AddAttribute(416, "HeaderTemplate", (RenderFragment<IFormLayoutGroupInfo>)((context) => (__builder8) => {
+            builder.AddAttribute(416, "HeaderTemplate", (RenderFragment<IFormLayoutGroupInfo>)((context) => (__builder8) => {
             __builder8.OpenElement(417, "div");
             __builder8.AddAttribute(418, "class", "p-2 border-bottom");
             __builder8.OpenElement(419, "em");
@@ -70,7 +70,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             __builder8.CloseElement();
             }
             ));
-            __builder7.AddAttribute(421, "Items", (RenderFragment)((__builder8) => {
+            builder.AddAttribute(421, "Items", (RenderFragment)((__builder8) => {
                 __builder8.OpenComponent<AdsFormLayoutItem>(422);
                 __builder8.AddComponentParameter(423, "Caption", Controller.BuscarTrad("Forma de pagament"));
                 __builder8.AddComponentParameter(424, "ColSpanMd", RuntimeHelpers.TypeCheck(4));
@@ -165,33 +165,33 @@ namespace MyApp.Representants.StdFormPlugin.Components
                 __builder8.CloseComponent();
             }
             ));
-            __builder7.CloseComponent();
+            builder.CloseComponent();
         }
 
         /// <summary>
         /// Builds the bank group. Its header and items come from separate methods, but they keep
         /// the numbering 523–530 in one ascending run, so diffing treats the group as one block.
         /// </summary>
-        private void __BuildRenderTree7_1(RenderTreeBuilder __builder7)
+        private void BuildBanksGroupContent(RenderTreeBuilder builder)
         {
-            __builder7.OpenComponent<DxFormLayoutGroup>(523);
-            __builder7.AddComponentParameter(524, "ColSpanMd", RuntimeHelpers.TypeCheck(7));
-            __builder7.AddAttribute(525, "HeaderTemplate", (RenderFragment<IFormLayoutGroupInfo>)HeaderTemplate_11);
-            __builder7.AddAttribute(530, "Items", (RenderFragment)BuildBankFields);
-            __builder7.CloseComponent();
+            builder.OpenComponent<DxFormLayoutGroup>(523);
+            builder.AddComponentParameter(524, "ColSpanMd", RuntimeHelpers.TypeCheck(7));
+            builder.AddAttribute(525, "HeaderTemplate", (RenderFragment<IFormLayoutGroupInfo>)BuildBankHeader);
+            builder.AddAttribute(530, "Items", (RenderFragment)BuildBankFields);
+            builder.CloseComponent();
         }
 
         /// <summary>
         /// Uses sequence numbers 526–529, which fall between the header attribute (525) and the
         /// items attribute (530) of the caller. New numbers added here must stay inside that gap.
         /// </summary>
-        private RenderFragment HeaderTemplate_11(IFormLayoutGroupInfo context) => (__builder8) => {
-            __builder8.OpenElement(526, "div");
-            __builder8.AddAttribute(527, "class", "p-2 border-bottom");
-            __builder8.OpenElement(528, "em");
-            __builder8.AddContent(529, Controller.BuscarTrad("Banc"));
-            __builder8.CloseElement();
-            __builder8.CloseElement();
+        private RenderFragment BuildBankHeader(IFormLayoutGroupInfo context) => (builder) => {
+            builder.OpenElement(526, "div");
+            builder.AddAttribute(527, "class", "p-2 border-bottom");
+            builder.OpenElement(528, "em");
+            builder.AddContent(529, Controller.BuscarTrad("Banc"));
+            builder.CloseElement();
+            builder.CloseElement();
         };
     }
 }

@@ -33,7 +33,7 @@ public partial class RepresentantForm : RepresentantFormBase
 	/// </summary>
 	/// <param name="context"></param>
 	/// <returns></returns>
-	RenderFragment M_codiibannormalitzat(object context)
+	RenderFragment IbanSepaItemContent(object context)
 		=> builder =>
 		{
 			builder.OpenComponent<AdsMaskedInput<string>>(0);
@@ -61,7 +61,7 @@ public partial class RepresentantForm : RepresentantFormBase
 	/// </summary>
 	/// <param name="context"></param>
 	/// <returns></returns>
-	RenderFragment M_sucursal(object context)
+	RenderFragment SucursalItemContent(object context)
 		=> builder =>
 		{
 			builder.OpenComponent<AdsMaskedInput<string>>(0);
@@ -82,7 +82,7 @@ public partial class RepresentantForm : RepresentantFormBase
 	/// </summary>
 	/// <param name="context"></param>
 	/// <returns></returns>
-	RenderFragment M_digitcontrol(object context)
+	RenderFragment DigitControlItemContent(object context)
 		=> builder =>
 		{
 			builder.OpenComponent<AdsMaskedInput<string>>(0);
@@ -103,7 +103,7 @@ public partial class RepresentantForm : RepresentantFormBase
 	/// </summary>	
 	/// <param name="context"></param>
 	/// <returns></returns>
-	RenderFragment M_numcomptabilitat(object context)
+	RenderFragment NumCompteItemContent(object context)
 		=> builder =>
 		{
 			builder.OpenComponent<AdsMaskedInput<string>>(0);
@@ -123,7 +123,7 @@ public partial class RepresentantForm : RepresentantFormBase
 	/// </summary>
 	/// <param name="context"></param>
 	/// <returns></returns>
-	RenderFragment M_bancestranger(object context) =>
+	RenderFragment ForeignNumCompteItemContent(object context) =>
 		builder =>
 		{
 			builder.OpenComponent<AdsTextBox>(0);
@@ -142,7 +142,7 @@ public partial class RepresentantForm : RepresentantFormBase
 	/// </summary>
 	/// <param name="context"></param>
 	/// <returns></returns>
-	RenderFragment M_nombancestranger(object context) =>
+	RenderFragment ForeignBancItemContent(object context) =>
 		builder =>
 		{
 			builder.OpenComponent<AdsTextBox>(0);

@@ -77,7 +77,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.AddComponentParameter(410, "ExpandButtonDisplayMode", GroupExpandButtonDisplayMode.Start);
             builder.AddComponentParameter(411, "AnimationType", LayoutAnimationType.Slide);
             builder.AddComponentParameter(412, "Expanded", Controller.ExpandGroups);
-            builder.AddAttribute(413, "ChildContent", (RenderFragment)__BuildRenderTree7);
+            builder.AddAttribute(413, "ChildContent", (RenderFragment)BuildConditionsGroupContent);
             builder.CloseComponent();
             builder.AddMarkupContent(515, "\r\n\r\n                        ");
             builder.OpenComponent<DxFormLayoutGroup>(516);
@@ -86,7 +86,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.AddComponentParameter(519, "ExpandButtonDisplayMode", GroupExpandButtonDisplayMode.Start);
             builder.AddComponentParameter(520, "AnimationType", LayoutAnimationType.Slide);
             builder.AddComponentParameter(521, "Expanded", Controller.ExpandGroups);
-            builder.AddAttribute(522, "ChildContent", (RenderFragment)__BuildRenderTree7_1);
+            builder.AddAttribute(522, "ChildContent", (RenderFragment)BuildBanksGroupContent);
             builder.CloseComponent();
             builder.AddMarkupContent(702, "\r\n\r\n\r\n                        ");
             builder.OpenComponent<DxFormLayoutGroup>(703);
