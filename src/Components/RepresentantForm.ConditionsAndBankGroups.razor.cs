@@ -1,8 +1,8 @@
 using System;
+using System.Linq.Expressions;
 using System.Threading.Tasks;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.CompilerServices;
 using Microsoft.AspNetCore.Components.Rendering;
 using MyApp.Application.Features.BancEmpreFeatures.Projections;
 using MyApp.Application.Features.FormaPagoFeatures.Projections;
@@ -27,10 +27,10 @@ namespace MyApp.Representants.StdFormPlugin.Components
             // only takes effect after the component re-renders.
             builder.AddComponentParameter(391, "ReadOnly", Controller.GetIsFormReadOnly());
             builder.AddComponentParameter(392, "Text", Controller.EditModel.Fax);
-            builder.AddComponentParameter(393, "TextChanged", RuntimeHelpers.TypeCheck(EventCallback.Factory.Create<string>(this, RuntimeHelpers.CreateInferredEventCallback(this, __value => Controller.EditModel.Fax = __value, Controller.EditModel.Fax))));
+            builder.AddComponentParameter(393, "TextChanged", EventCallback.Factory.Create<string>(this, value => Controller.EditModel.Fax = value));
             // The expression tells validation which model field this control stands for. It is not
             // evaluated to read the value.
-            builder.AddComponentParameter(394, "TextExpression", (System.Linq.Expressions.Expression<Func<string>>)(() => Controller.EditModel.Fax));
+            builder.AddComponentParameter(394, "TextExpression", (Expression<Func<string>>)(() => Controller.EditModel.Fax));
             builder.CloseComponent();
         };
 
@@ -44,8 +44,8 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.AddComponentParameter(401, "name", "email_textbox");
             builder.AddComponentParameter(402, "ReadOnly", Controller.GetIsFormReadOnly());
             builder.AddComponentParameter(403, "Text", Controller.EditModel.Email);
-            builder.AddComponentParameter(404, "TextChanged", RuntimeHelpers.TypeCheck(EventCallback.Factory.Create<string>(this, RuntimeHelpers.CreateInferredEventCallback(this, __value => Controller.EditModel.Email = __value, Controller.EditModel.Email))));
-            builder.AddComponentParameter(405, "TextExpression", (System.Linq.Expressions.Expression<Func<string>>)(() => Controller.EditModel.Email));
+            builder.AddComponentParameter(404, "TextChanged", EventCallback.Factory.Create<string>(this, value => Controller.EditModel.Email = value));
+            builder.AddComponentParameter(405, "TextExpression", (Expression<Func<string>>)(() => Controller.EditModel.Email));
             builder.CloseComponent();
         };
 
@@ -58,7 +58,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
         private void BuildConditionsGroupContent(RenderTreeBuilder builder)
         {
             builder.OpenComponent<DxFormLayoutGroup>(414);
-            builder.AddComponentParameter(415, "ColSpanMd", RuntimeHelpers.TypeCheck(7));
+            builder.AddComponentParameter(415, "ColSpanMd", 7);
             // The header is a caption translated through BuscarTrad. The key passed in is the
             // lookup text, so changing the literal changes which translation is found.
             builder.AddAttribute(416, "HeaderTemplate", (RenderFragment<IFormLayoutGroupInfo>)((context) => (__builder8) => {
@@ -73,14 +73,14 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.AddAttribute(421, "Items", (RenderFragment)((__builder8) => {
                 __builder8.OpenComponent<AdsFormLayoutItem>(422);
                 __builder8.AddComponentParameter(423, "Caption", Controller.BuscarTrad("Forma de pagament"));
-                __builder8.AddComponentParameter(424, "ColSpanMd", RuntimeHelpers.TypeCheck(4));
+                __builder8.AddComponentParameter(424, "ColSpanMd", 4);
                 // Only marks the caption visually as required. Whether an empty value is rejected
                 // depends on validation elsewhere.
                 __builder8.AddComponentParameter(425, "CaptionCssClass", "required-caption");
                 __builder8.AddAttribute(426, "ChildContent", (RenderFragment<object>)((context) => (__builder9) => {
                     // The "{0} {1}" composite format joins two values with a single space between
                     // them. Callers of the list columns below rely on the same two-column shape.
-                    TypeInference.CreateAdsComboBox_9<FormaPagoMinimalRes, FormaPagoMinimalRes>(__builder9, 427, 428, "formapago_combobox", 429, Controller.FormesPagoDataSource, 430, "{0} {1}", 431, EventCallback.Factory.Create<bool>(this, (Func<bool, Task>)(value => Controller.OnDropDownFormaPagoVisibleChangedAsync(value))), 432, Controller.GetIsFormReadOnly(), 433, Controller.EditModel.FormaPago, 434, EventCallback.Factory.Create(this, RuntimeHelpers.CreateInferredEventCallback(this, __value => Controller.EditModel.FormaPago = __value, Controller.EditModel.FormaPago)), 435, (System.Linq.Expressions.Expression<System.Func<MyApp.Application.Features.FormaPagoFeatures.Projections.FormaPagoMinimalRes>>)(() => Controller.EditModel.FormaPago), 436, (RenderFragment)(__builder10 => {
+                    TypeInference.CreateAdsComboBox_9<FormaPagoMinimalRes, FormaPagoMinimalRes>(__builder9, 427, 428, "formapago_combobox", 429, Controller.FormesPagoDataSource, 430, "{0} {1}", 431, EventCallback.Factory.Create<bool>(this, value => Controller.OnDropDownFormaPagoVisibleChangedAsync(value)), 432, Controller.GetIsFormReadOnly(), 433, Controller.EditModel.FormaPago, 434, EventCallback.Factory.Create<FormaPagoMinimalRes>(this, value => Controller.EditModel.FormaPago = value), 435, () => Controller.EditModel.FormaPago, 436, __builder10 => {
                     __builder10.OpenComponent<DxListEditorColumn>(437);
                     // The FieldName strings are resolved by name at runtime. Renaming the property
                     // on FormaPagoMinimalRes without changing this string leaves the column empty
@@ -93,18 +93,18 @@ namespace MyApp.Representants.StdFormPlugin.Components
                     __builder10.AddComponentParameter(442, "FieldName", "NomFormaPago");
                     __builder10.AddComponentParameter(443, "Caption", Controller.BuscarTrad("Descripció"));
                     __builder10.CloseComponent();
-                }));
+                });
                 }));
                 __builder8.CloseComponent();
                 __builder8.AddMarkupContent(444, "\r\n\r\n                                    ");
                 __builder8.OpenComponent<AdsFormLayoutItem>(445);
                 __builder8.AddComponentParameter(446, "Caption", Controller.BuscarTrad("Modalitat IVA"));
-                __builder8.AddComponentParameter(447, "ColSpanMd", RuntimeHelpers.TypeCheck(4));
+                __builder8.AddComponentParameter(447, "ColSpanMd", 4);
                 __builder8.AddComponentParameter(448, "CaptionCssClass", "required-caption");
                 __builder8.AddAttribute(449, "ChildContent", (RenderFragment<object>)((context) => (__builder9) => {
                     // Same pattern as the payment-method combo, bound to ModalitatIva and fed by
                     // ModIvesDataSource.
-                    TypeInference.CreateAdsComboBox_10<ModalitatIvaMinimalRes, ModalitatIvaMinimalRes>(__builder9, 450, 451, "modiva_combobox", 452, Controller.ModIvesDataSource, 453, "{0} {1}", 454, EventCallback.Factory.Create<bool>(this, (Func<bool, Task>)(value => Controller.OnDropDownModalitatIvaVisibleChangedAsync(value))), 455, Controller.GetIsFormReadOnly(), 456, Controller.EditModel.ModalitatIva, 457, EventCallback.Factory.Create(this, RuntimeHelpers.CreateInferredEventCallback(this, __value => Controller.EditModel.ModalitatIva = __value, Controller.EditModel.ModalitatIva)), 458, (System.Linq.Expressions.Expression<System.Func<MyApp.Application.Features.ModalitatIvaFeatures.Projections.ModalitatIvaMinimalRes>>)(() => Controller.EditModel.ModalitatIva), 459, (RenderFragment)(__builder10 => {
+                    TypeInference.CreateAdsComboBox_10<ModalitatIvaMinimalRes, ModalitatIvaMinimalRes>(__builder9, 450, 451, "modiva_combobox", 452, Controller.ModIvesDataSource, 453, "{0} {1}", 454, EventCallback.Factory.Create<bool>(this, value => Controller.OnDropDownModalitatIvaVisibleChangedAsync(value)), 455, Controller.GetIsFormReadOnly(), 456, Controller.EditModel.ModalitatIva, 457, EventCallback.Factory.Create<ModalitatIvaMinimalRes>(this, value => Controller.EditModel.ModalitatIva = value), 458, () => Controller.EditModel.ModalitatIva, 459, __builder10 => {
                 __builder10.OpenComponent<DxListEditorColumn>(460);
                 // Must match a property name on ModalitatIvaMinimalRes. The string is not checked
                 // at compile time.
@@ -116,17 +116,17 @@ namespace MyApp.Representants.StdFormPlugin.Components
                 __builder10.AddComponentParameter(465, "FieldName", "Descripcio");
                 __builder10.AddComponentParameter(466, "Caption", Controller.BuscarTrad("Descripció"));
                 __builder10.CloseComponent();
-            }));
+            });
                 }));
                 __builder8.CloseComponent();
                 __builder8.AddMarkupContent(467, "\r\n                                    ");
                 __builder8.OpenComponent<AdsFormLayoutItem>(468);
                 // Unlike the two fields above, this item has no required-caption class.
                 __builder8.AddComponentParameter(469, "Caption", Controller.BuscarTrad("Banc previst"));
-                __builder8.AddComponentParameter(470, "ColSpanMd", RuntimeHelpers.TypeCheck(4));
+                __builder8.AddComponentParameter(470, "ColSpanMd", 4);
                 __builder8.AddAttribute(471, "ChildContent", (RenderFragment<object>)((context) => (__builder9) => {
                     // Same pattern again, bound to BancPrevist and fed by BancsEmpreDataSource.
-                    TypeInference.CreateAdsComboBox_11<BancEmpreMinimalRes, BancEmpreMinimalRes>(__builder9, 472, 473, "bancempresa_combobox", 474, Controller.BancsEmpreDataSource, 475, "{0} {1}", 476, EventCallback.Factory.Create<bool>(this, (Func<bool, Task>)(value => Controller.OnDropDownBancEmpreVisibleChangedAsync(value))), 477, Controller.GetIsFormReadOnly(), 478, Controller.EditModel.BancPrevist, 479, EventCallback.Factory.Create(this, RuntimeHelpers.CreateInferredEventCallback(this, __value => Controller.EditModel.BancPrevist = __value, Controller.EditModel.BancPrevist)), 480, (System.Linq.Expressions.Expression<System.Func<MyApp.Application.Features.BancEmpreFeatures.Projections.BancEmpreMinimalRes>>)(() => Controller.EditModel.BancPrevist), 481, (RenderFragment)(__builder10 => {
+                    TypeInference.CreateAdsComboBox_11<BancEmpreMinimalRes, BancEmpreMinimalRes>(__builder9, 472, 473, "bancempresa_combobox", 474, Controller.BancsEmpreDataSource, 475, "{0} {1}", 476, EventCallback.Factory.Create<bool>(this, value => Controller.OnDropDownBancEmpreVisibleChangedAsync(value)), 477, Controller.GetIsFormReadOnly(), 478, Controller.EditModel.BancPrevist, 479, EventCallback.Factory.Create<BancEmpreMinimalRes>(this, value => Controller.EditModel.BancPrevist = value), 480, () => Controller.EditModel.BancPrevist, 481, __builder10 => {
                 __builder10.OpenComponent<DxListEditorColumn>(482);
                 // Must match a property name on BancEmpreMinimalRes. The string is not checked at
                 // compile time.
@@ -138,29 +138,29 @@ namespace MyApp.Representants.StdFormPlugin.Components
                 __builder10.AddComponentParameter(487, "FieldName", "NomBanc");
                 __builder10.AddComponentParameter(488, "Caption", Controller.BuscarTrad("Descripció"));
                 __builder10.CloseComponent();
-            }));
+            });
                 }));
                 __builder8.CloseComponent();
                 __builder8.AddMarkupContent(489, "\r\n\r\n                                    ");
                 __builder8.OpenComponent<AdsFormLayoutItem>(490);
                 __builder8.AddComponentParameter(491, "Caption", Controller.BuscarTrad("1r dia pagament"));
-                __builder8.AddComponentParameter(492, "ColSpanMd", RuntimeHelpers.TypeCheck(4));
+                __builder8.AddComponentParameter(492, "ColSpanMd", 4);
                 __builder8.AddAttribute(493, "ChildContent", (RenderFragment<object>)((context) => (__builder9) => {
                     // "d2" is the .NET standard format that pads integers to at least two digits,
                     // so 5 displays as "05" and 12 as "12". DiaFixe1 is an int, so the field
                     // always holds a number, never null.
-                    TypeInference.CreateAdsSpinEdit_12<int>(__builder9, 494, 495, "diafixe1_spinedit", 496, "d2", 497, 30, 498, Controller.GetIsFormReadOnly(), 499, Controller.EditModel.DiaFixe1, 500, EventCallback.Factory.Create(this, RuntimeHelpers.CreateInferredEventCallback(this, __value => Controller.EditModel.DiaFixe1 = __value, Controller.EditModel.DiaFixe1)), 501, (System.Linq.Expressions.Expression<System.Func<int>>)(() => Controller.EditModel.DiaFixe1));
+                    TypeInference.CreateAdsSpinEdit_12<int>(__builder9, 494, 495, "diafixe1_spinedit", 496, "d2", 497, 30, 498, Controller.GetIsFormReadOnly(), 499, Controller.EditModel.DiaFixe1, 500, EventCallback.Factory.Create<int>(this, value => Controller.EditModel.DiaFixe1 = value), 501, () => Controller.EditModel.DiaFixe1);
                 }));
                 __builder8.CloseComponent();
                 __builder8.AddMarkupContent(502, "\r\n\r\n                                    ");
                 __builder8.OpenComponent<AdsFormLayoutItem>(503);
                 __builder8.AddComponentParameter(504, "Caption", Controller.BuscarTrad("2n dia pagament"));
-                __builder8.AddComponentParameter(505, "ColSpanMd", RuntimeHelpers.TypeCheck(4));
+                __builder8.AddComponentParameter(505, "ColSpanMd", 4);
                 __builder8.AddAttribute(506, "ChildContent", (RenderFragment<object>)((context) => (__builder9) => {
                     // Same setup as the first day, bound to DiaFixe2. The component name string
                     // differs in spelling from diafixe1_spinedit. Anything that looks it up by
                     // name must use it exactly as written.
-                    TypeInference.CreateAdsSpinEdit_13<int>(__builder9, 507, 508, "diafixe2_spinedt", 509, "d2", 510, 30, 511, Controller.GetIsFormReadOnly(), 512, Controller.EditModel.DiaFixe2, 513, EventCallback.Factory.Create(this, RuntimeHelpers.CreateInferredEventCallback(this, __value => Controller.EditModel.DiaFixe2 = __value, Controller.EditModel.DiaFixe2)), 514, (System.Linq.Expressions.Expression<System.Func<int>>)(() => Controller.EditModel.DiaFixe2));
+                    TypeInference.CreateAdsSpinEdit_13<int>(__builder9, 507, 508, "diafixe2_spinedt", 509, "d2", 510, 30, 511, Controller.GetIsFormReadOnly(), 512, Controller.EditModel.DiaFixe2, 513, EventCallback.Factory.Create<int>(this, value => Controller.EditModel.DiaFixe2 = value), 514, () => Controller.EditModel.DiaFixe2);
                 }));
                 __builder8.CloseComponent();
             }
@@ -175,7 +175,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
         private void BuildBanksGroupContent(RenderTreeBuilder builder)
         {
             builder.OpenComponent<DxFormLayoutGroup>(523);
-            builder.AddComponentParameter(524, "ColSpanMd", RuntimeHelpers.TypeCheck(7));
+            builder.AddComponentParameter(524, "ColSpanMd", 7);
             builder.AddAttribute(525, "HeaderTemplate", (RenderFragment<IFormLayoutGroupInfo>)BuildBankHeader);
             builder.AddAttribute(530, "Items", (RenderFragment)BuildBankFields);
             builder.CloseComponent();

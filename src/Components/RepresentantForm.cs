@@ -39,7 +39,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.CloseComponent();
         };
 
-        private RenderFragment PaisEditor(object context) => new RenderFragment(BuildPaisComboBox);
+        private RenderFragment PaisEditor(object context) => BuildPaisComboBox;
 
         /// <summary>
         /// Builds the country combo box. It is kept as a named method rather than a lambda, but its
@@ -197,7 +197,7 @@ namespace MyApp.Representants.StdFormPlugin.Components
             builder.CloseComponent();
         };
 
-        private RenderFragment TipusIvaEditor(object context) => new RenderFragment(BuildTipusIvaComboBox);
+        private RenderFragment TipusIvaEditor(object context) => BuildTipusIvaComboBox;
 
         private void BuildTipusIvaComboBox(RenderTreeBuilder builder)
         {
