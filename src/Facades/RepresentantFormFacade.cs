@@ -41,7 +41,7 @@ public class RepresentantFormFacade : BaseFacade,
     private IObtenirPaisosSvc _obtenirPaisosSvc { get; set; }
     private IObtenirBancsSvc _obtenirBancsSvc { get; set; }
     private IObtenirTipusIvasSvc _obtenirTipusIvasSvc { get; set; }
-    private IObtenirIdiomesSvc _obtenirIdiomesIvaSvc { get; set; }
+    private IObtenirIdiomesSvc _obtenirIdiomesSvc { get; set; }
     private IObtenirBancsEmpresaSvc _obtenirBancsEmpresaSvc { get; set; }
     private IObtenirFormesPagamentSvc _obtenirFormaPagamentsSvc { get; set; }
     private IObtenirModalitatsIvaSvc _obtenirModalitatsIvaSvc { get; set; }
@@ -62,7 +62,7 @@ public class RepresentantFormFacade : BaseFacade,
         IObtenirTipusIvasSvc obtenirTipusIvasSvc,
         IObtenirComptesSvc obtenirComptesSvc,
         IObtenirModalitatsIvaSvc obtenirModalitatsIvaSvc,
-        IObtenirIdiomesSvc obtenirIdiomesIvaSvc,
+        IObtenirIdiomesSvc obtenirIdiomesSvc,
         IObtenirBancsEmpresaSvc obtenirBancsEmpresaSvc,
         IObtenirEnumsSvc obtenirEnumsSvc)
         : base(provider, ctxAccessor, sessioInfoService)
@@ -96,7 +96,7 @@ public class RepresentantFormFacade : BaseFacade,
     ?? throw new ArgumentNullException("ComptesSvc not injected!");
         _obtenirModalitatsIvaSvc = obtenirModalitatsIvaSvc
     ?? throw new ArgumentNullException("ModalitatsIvaSvc not injected!");
-        _obtenirIdiomesIvaSvc = obtenirIdiomesIvaSvc
+        _obtenirIdiomesSvc = obtenirIdiomesSvc
    ?? throw new ArgumentNullException("IdiomesSvc not injected!");
         _obtenirBancsEmpresaSvc = obtenirBancsEmpresaSvc
     ?? throw new ArgumentNullException("BancsEmpresaSvc not injected!");
@@ -261,7 +261,7 @@ public class RepresentantFormFacade : BaseFacade,
     public async Task<List<MyApp.Application.Features.IdiomaFeatures.Projections.IdiomaMinimalRes>>
     IdiomaCmbDataAsync()
     {
-        var result = await _obtenirIdiomesIvaSvc.GetIdiomesMinimalAsync();
+        var result = await _obtenirIdiomesSvc.GetIdiomesMinimalAsync();
         return result;
     }
     /// <summary>
