@@ -8,11 +8,11 @@ using MyApp.Representants.StdFormPlugin;
 
 namespace MyApp.Representants.Tests;
 
-/// <summary>The ten jobs of GAPS.md, driven as a user drives the form, then the rules they rest on.</summary>
+/// <summary>What the form does, driven as a user drives it, then the rules it rests on.</summary>
 public class RepresentantFormTests : FormTestContext
 {
     [Fact]
-    public async Task Job1_the_host_lists_the_form_under_TERCERS()
+    public async Task The_host_lists_the_form_under_TERCERS()
     {
         var items = await new HtmlFragmentNavigationPlugin().GetNavigationItemsAsync();
 
@@ -21,7 +21,7 @@ public class RepresentantFormTests : FormTestContext
     }
 
     [Fact]
-    public void Job2_the_registered_form_renders_in_full()
+    public void The_registered_form_renders_in_full()
     {
         var cut = RenderForm();
 
@@ -31,7 +31,7 @@ public class RepresentantFormTests : FormTestContext
     }
 
     [Fact]
-    public void Job3_a_new_representative_shows_the_defaults_and_is_stored_once_its_code_is_free()
+    public void A_new_representative_shows_the_defaults_and_is_stored_once_its_code_is_free()
     {
         Seed(1, 5);
         var cut = RenderForm();
@@ -61,7 +61,7 @@ public class RepresentantFormTests : FormTestContext
     }
 
     [Fact]
-    public void Job4_an_edit_loads_the_record_with_its_lookup_names_and_stores_the_changes()
+    public void An_edit_loads_the_record_with_its_lookup_names_and_stores_the_changes()
     {
         var mine = Seed(1, 5);
         var cut = RenderForm(mine.Id);
@@ -81,7 +81,7 @@ public class RepresentantFormTests : FormTestContext
     }
 
     [Fact]
-    public void Job5_a_clone_shows_the_record_as_new_and_stores_a_second_record()
+    public void A_clone_shows_the_record_as_new_and_stores_a_second_record()
     {
         var cut = RenderForm(Seed(1, 5).Id, clonar: true);
         Assert.Equal(("Nou representant", "0", "Rep 5", "FR França"), (Title(cut), Value(cut, "codi_spinedit"), Value(cut, "nomfiscal_textbox"), Shown(cut, "pais_combobox")));
@@ -93,7 +93,7 @@ public class RepresentantFormTests : FormTestContext
     }
 
     [Fact]
-    public void Job6_delete_asks_then_No_keeps_the_record_and_Si_deletes_it_and_closes()
+    public void Delete_asks_then_No_keeps_the_record_and_Si_deletes_it_and_closes()
     {
         var cut = RenderForm(Seed(1, 5).Id);
 
@@ -111,7 +111,7 @@ public class RepresentantFormTests : FormTestContext
     }
 
     [Fact]
-    public void Job7_close_asks_only_when_there_are_unsaved_changes()
+    public void Close_asks_only_when_there_are_unsaved_changes()
     {
         var cut = RenderForm();
         Type(cut, "nomfiscal_textbox", "Nou");
@@ -132,7 +132,7 @@ public class RepresentantFormTests : FormTestContext
     }
 
     [Fact]
-    public void Job8_each_combo_lists_its_lookups_when_it_opens_and_a_bank_fills_entitat_and_BIC()
+    public void Each_combo_lists_its_lookups_when_it_opens_and_a_bank_fills_entitat_and_BIC()
     {
         var cut = RenderForm();
         var lists = new Dictionary<string, string[]>
@@ -160,7 +160,7 @@ public class RepresentantFormTests : FormTestContext
     }
 
     [Fact]
-    public void Job9_saving_with_required_fields_empty_stores_nothing_and_lists_the_messages()
+    public void Saving_with_required_fields_empty_stores_nothing_and_lists_the_messages()
     {
         var cut = RenderForm();
         Assert.Empty(cut.FindAll("button[name=Errors]"));
@@ -177,7 +177,7 @@ public class RepresentantFormTests : FormTestContext
     }
 
     [Fact]
-    public void Job10_the_group_button_folds_the_groups_and_the_bank_country_picks_the_bank_fields()
+    public void The_group_button_folds_the_groups_and_the_bank_country_picks_the_bank_fields()
     {
         var cut = RenderForm();
 
