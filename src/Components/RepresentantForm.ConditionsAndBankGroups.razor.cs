@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using System.Threading.Tasks;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

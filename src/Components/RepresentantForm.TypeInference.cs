@@ -7,8 +7,8 @@ using MyApp.BlazorComponents;
 namespace __Blazor.MyApp.Representants.StdFormPlugin.Components.RepresentantForm;
 
 /// <summary>
-/// Opens the generic editors of RepresentantForm.ConditionsAndBankGroups.razor.cs with their type arguments inferred
-/// from the values passed.
+/// Opens the generic editors of RepresentantForm.ConditionsAndBankGroups.razor.cs with their type
+/// arguments inferred from the values passed.
 /// </summary>
 internal static class TypeInference
 {
